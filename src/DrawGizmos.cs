@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class DrawGizmos : MonoBehaviour {
+
+    void Start () {
+		
+	}
+	
+	void Update () {
+
+    }
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+using TalroDor.VSRATE;
+using UnityEngine.UI;
+namespace TalroDor.VSRATE 
+{
+	public class ButtonShowRatingWindows : MonoBehaviour {
+	    public Text text;
+		
+		/// <summary>
+		/// The label is refreshed every frame, so it also tracks visibility changes made elsewhere.
+		/// </summary>
+		void Update () {
+			SetText();
+		}
+		
+		public void OnClicked (){
+			RateUsManager.ShowRateUs(!RateUsManager.RateUsIsVisible());
+		}
+		
+		void SetText(){
+			if(RateUsManager.RateUsIsVisible()){
+				text.text = "Hide Rating Windows";	
+			}else{
+				text.text = "Show Rating Windows";	
+			}
+		}
+		
+	}
+}
