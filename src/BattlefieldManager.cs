@@ -72,9 +72,9 @@ public class BattlefieldManager : MonoBehaviour
                 Debug.Log("bbbbb");
             }
 
-            if (GetComponent<Collider>() != null)
+            if (building.GetComponent<Collider>() != null)
             {
-                GetComponent<Collider>().enabled = false;
+                building.GetComponent<Collider>().enabled = false;
             }
         }
     }

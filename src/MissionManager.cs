@@ -400,7 +400,7 @@ public class MissionManager : MonoBehaviour
             EnemyDefenceDestroy += OnDefenceDestroy;
             }
 
-        if (currentMission.missionType == Mission.MissionType.ReachPoint)
+        if (currentMission.missionType == Mission.MissionType.CheckAllPoint)
             {
             PointChecked += OnPointChecked;
             }
