@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "UpgradeData", menuName = "Data/UpgradeData")]
+public class UpgradeData : ScriptableObject
+{
+}
