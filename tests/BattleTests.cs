@@ -19,8 +19,8 @@ public class BattleTests : SceneTest
         Assert.Equal(4, Bots(Team.EnemyTeam).Count);
         Assert.Equal(Color.red, Bots(Team.EnemyTeam)[0].ArmorIndicator.indicator.color);
         Assert.Equal(Color.green, Bots(Team.OurTeam)[0].ArmorIndicator.indicator.color);
-        Assert.Equal(4, GuiManager.instance.leftTeamContainer.childCount);
-        Assert.Equal(4, GuiManager.instance.rightTeamContainer.childCount);
+        Assert.Equal(4, GuiManager.instance.leftTeamContainer.GetComponentsInChildren<IngameTankInfo>().Length);
+        Assert.Equal(4, GuiManager.instance.rightTeamContainer.GetComponentsInChildren<IngameTankInfo>().Length);
         Assert.True(GuiManager.instance.helper.activeSelf);
         Assert.Contains(GuiManager.instance.helperText.text, new[] { "Get ready for battle!", "Time to test your steel!", "Bursting for some action?" });
         Assert.Equal(player.transform.position + GameManager.instance.cameraOffset, GameManager.instance.mainCamera.transform.position);

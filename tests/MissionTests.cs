@@ -31,8 +31,8 @@ public class MissionTests : SceneTest
         Assert.Same(player.transform, enemy.GetComponent<StatePatternEnemy>().wayPoints[0]);
         Assert.Same(Current.targets[0].transform, ally.GetComponent<StatePatternEnemy>().wayPoints[0]);
         Assert.Equal(Color.red, enemy.ArmorIndicator.indicator.color);
-        Assert.Equal(2, GuiManager.instance.leftTeamContainer.childCount);
-        Assert.Equal(2, GuiManager.instance.rightTeamContainer.childCount);
+        Assert.Equal(2, GuiManager.instance.leftTeamContainer.GetComponentsInChildren<IngameTankInfo>().Length);
+        Assert.Equal(2, GuiManager.instance.rightTeamContainer.GetComponentsInChildren<IngameTankInfo>().Length);
         Assert.False(enemy.GetComponent<StatePatternEnemy>().wait);
 
         Assert.Equal(Team.EnemyTeam, Current.targets[0].team);
