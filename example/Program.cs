@@ -46,8 +46,7 @@ public static class Program
             return 2;
         }
 
-        // The player holds the machine-gun button; the bots fight on their own.
-        Input.axes["Fire2"] = 1f;
+        // No one is at the controls: the player's ship holds still and the bots fight on their own.
         int frame = 0;
         while (frame < FrameLimit && !GuiManager.instance.winScreen.activeSelf && !GuiManager.instance.loseScreen.activeSelf)
         {
