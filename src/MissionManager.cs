@@ -223,7 +223,7 @@ public class MissionManager : MonoBehaviour
             mechaChild.GetComponent<GameShip>().ArmorIndicator.Init(mechaChild.GetComponent<GameShip>().UnitStats.CurrentArmor, Color.red);
 
             mechaChild.GetComponent<GameShip>().ingameTankInfo = Instantiate(GuiManager.instance.ingameTankInfoRight, GuiManager.instance.rightTeamContainer);
-            mechaChild.GetComponent<GameShip>().ingameTankInfo.Init(GameManager.instance.playerShip.UnitStats.CurrentArmor);
+            mechaChild.GetComponent<GameShip>().ingameTankInfo.Init(mechaChild.GetComponent<GameShip>().UnitStats.CurrentArmor);
 
             mechaChild.GetComponent<GameShip>().ingameTankInfo.indicator.color = Color.red;
 
@@ -260,7 +260,7 @@ public class MissionManager : MonoBehaviour
 
 
             mechaChild.GetComponent<GameShip>().ingameTankInfo = Instantiate(GuiManager.instance.ingameTankInfoLeft, GuiManager.instance.leftTeamContainer);
-            mechaChild.GetComponent<GameShip>().ingameTankInfo.Init(GameManager.instance.playerShip.UnitStats.CurrentArmor);
+            mechaChild.GetComponent<GameShip>().ingameTankInfo.Init(mechaChild.GetComponent<GameShip>().UnitStats.CurrentArmor);
 
             if (DataContainer.instance.playerData.shipData.ships.Any(x => x.shipName == mechaChild.GetComponent<GameShip>().shipName))
                 {
@@ -437,9 +437,7 @@ public class MissionManager : MonoBehaviour
 
     void OnDefenceDestroy(GameGroundBuilding destroyedSUnit)
         {
-        // && binds tighter than ||. In KillThemAllInTime missions, the team check is skipped and
-        // any destroyed building counts.
-        if (destroyedSUnit.team != GameManager.instance.playerShip.team && currentMission.missionType == Mission.MissionType.KillThemAll || currentMission.missionType == Mission.MissionType.KillThemAllInTime)
+        if (destroyedSUnit.team != GameManager.instance.playerShip.team && (currentMission.missionType == Mission.MissionType.KillThemAll || currentMission.missionType == Mission.MissionType.KillThemAllInTime))
             {
             TaskActionQuantity++;
 
@@ -484,9 +482,7 @@ public class MissionManager : MonoBehaviour
 
     void OnShipDestroy(GameShip destroyedSUnit)
         {
-        // The same precedence applies here: in KillThemAllInTime and Waves missions, any ship
-        // counts regardless of team.
-        if (destroyedSUnit.team != GameManager.instance.playerShip.team && currentMission.missionType == Mission.MissionType.KillThemAll || currentMission.missionType == Mission.MissionType.KillThemAllInTime || currentMission.missionType == Mission.MissionType.Waves)
+        if (destroyedSUnit.team != GameManager.instance.playerShip.team && (currentMission.missionType == Mission.MissionType.KillThemAll || currentMission.missionType == Mission.MissionType.KillThemAllInTime || currentMission.missionType == Mission.MissionType.Waves))
             {
             TaskActionQuantity++;
             GameShip destroyedShip = null;

@@ -23,6 +23,7 @@ public class WinScreen:MonoBehaviour
     public void OnEnable()
     {
         rewardClicked = false;
+        reward = 0;
         doubleRewardButton.gameObject.SetActive(true);
         // OnEnable runs each time the screen shows, so old listeners are cleared first; otherwise
         // clicks would stack handlers.

@@ -153,5 +153,9 @@ public class MissionTests : SceneTest
         StartMission(2);
         Bots(Team.EnemyTeam)[0].TakeDamage(1000f);
         Assert.Equal(0, MissionManager.instance.TaskActionQuantity);
+
+        StartMission(1);
+        Object.FindObjectsOfType<GameGroundBuilding>().Single(x => x.name == "Lighthouse").Death();
+        Assert.Equal(0, MissionManager.instance.TaskActionQuantity);
     }
 }
