@@ -88,7 +88,7 @@ public class MissionManager : MonoBehaviour
             DataContainer.instance.playerData.currentPlayerShip = DataContainer.instance.playerData.shipData.ships.First(x => x.shipName == "Kamchatka");
             }
 
-        var ourTeamTransform = Instantiate(GameManager.instance.shipsPrefabs.First(x => x.GetComponent<GameShip>().shipName == DataContainer.instance.playerData.currentPlayerShip.shipName)) as GameObject;
+        var ourTeamTransform = Instantiate(GameManager.instance.shipsPrefabs.First(x => x.GetComponent<GameShip>().shipName == DataContainer.instance.playerData.currentPlayerShip.shipName));
 
         // A mission-specific spawn point overrides the scene-wide one.
         if (currentGameMission.additionalSpawnPoint == null)
@@ -313,9 +313,9 @@ public class MissionManager : MonoBehaviour
     /// </summary>
     void SetGroundUnits()
         {
-        var groundUnits = FindObjectsOfType<GameGroundBuilding>();
+        var groundBuildings = FindObjectsOfType<GameGroundBuilding>();
 
-        foreach (var groundUnit in groundUnits)
+        foreach (var groundUnit in groundBuildings)
             {
             if (currentGameMission.targets.Contains(groundUnit))
                 {
@@ -336,9 +336,9 @@ public class MissionManager : MonoBehaviour
                 }
             }
 
-        var groundUnits2 = FindObjectsOfType<GameGroundUnit>();
+        var groundUnits = FindObjectsOfType<GameGroundUnit>();
 
-        foreach (var groundUnit in groundUnits2)
+        foreach (var groundUnit in groundUnits)
             {
             if (currentGameMission.targets.Contains(groundUnit))
                 {
@@ -361,11 +361,9 @@ public class MissionManager : MonoBehaviour
     string FormatTime(double seconds)
         {
         var timeSpan = TimeSpan.FromSeconds(seconds);
-        var result = string.Format("{0:D2}:{1:D2}",
+        return string.Format("{0:D2}:{1:D2}",
                                         timeSpan.Minutes,
                                         timeSpan.Seconds);
-
-        return result;
         }
 
     public event Action<GameShip> EnemyShipDestroy;
@@ -435,21 +433,21 @@ public class MissionManager : MonoBehaviour
         EnemyDefenceDestroy(defence);
         }
 
-    void OnDefenceDestroy(GameGroundBuilding destroyedSUnit)
+    void OnDefenceDestroy(GameGroundBuilding destroyedUnit)
         {
-        if (destroyedSUnit.team != GameManager.instance.playerShip.team && (currentMission.missionType == Mission.MissionType.KillThemAll || currentMission.missionType == Mission.MissionType.KillThemAllInTime))
+        if (destroyedUnit.team != GameManager.instance.playerShip.team && (currentMission.missionType == Mission.MissionType.KillThemAll || currentMission.missionType == Mission.MissionType.KillThemAllInTime))
             {
             TaskActionQuantity++;
 
             GameGroundBuilding destroyedGroundUnit = null;
             foreach (var target in gameMissions[DataContainer.instance.playerData.currentMission].targets)
                 {
-                if (target is GameGroundBuilding && target == destroyedSUnit)
+                if (target is GameGroundBuilding && target == destroyedUnit)
                     {
                     destroyedGroundUnit = target as GameGroundBuilding;
                     break;
                     }
-                else if (target is GamePortBuildings && target == destroyedSUnit)
+                else if (target is GamePortBuildings && target == destroyedUnit)
                     {
                     destroyedGroundUnit = target as GamePortBuildings;
                     break;
@@ -480,15 +478,15 @@ public class MissionManager : MonoBehaviour
             }
         }
 
-    void OnShipDestroy(GameShip destroyedSUnit)
+    void OnShipDestroy(GameShip destroyedUnit)
         {
-        if (destroyedSUnit.team != GameManager.instance.playerShip.team && (currentMission.missionType == Mission.MissionType.KillThemAll || currentMission.missionType == Mission.MissionType.KillThemAllInTime || currentMission.missionType == Mission.MissionType.Waves))
+        if (destroyedUnit.team != GameManager.instance.playerShip.team && (currentMission.missionType == Mission.MissionType.KillThemAll || currentMission.missionType == Mission.MissionType.KillThemAllInTime || currentMission.missionType == Mission.MissionType.Waves))
             {
             TaskActionQuantity++;
             GameShip destroyedShip = null;
             foreach (var target in gameMissions[DataContainer.instance.playerData.currentMission].targets)
                 {
-                if (target is GameShip && target == destroyedSUnit)
+                if (target is GameShip && target == destroyedUnit)
                     {
                     destroyedShip = target as GameShip;
                     break;
@@ -572,17 +570,17 @@ public class MissionManager : MonoBehaviour
             return;
             }
 
-        GameGroundUnit checkedPoint1 = null;
+        GameGroundUnit targetPoint = null;
         foreach (var point in gameMissions[DataContainer.instance.playerData.currentMission].targets)
             {
             if (point == checkedPoint)
                 {
-                checkedPoint1 = checkedPoint;
+                targetPoint = checkedPoint;
                 break;
                 }
             }
 
-        gameMissions[DataContainer.instance.playerData.currentMission].targets.Remove(checkedPoint1);
+        gameMissions[DataContainer.instance.playerData.currentMission].targets.Remove(targetPoint);
 
         PointChecked(checkedPoint);
         }
@@ -603,7 +601,7 @@ public class MissionManager : MonoBehaviour
             // only once.
             if (_timer > 0 && timerLabel.IsActive())
                 {
-                _timer -= UnityEngine.Time.deltaTime;
+                _timer -= Time.deltaTime;
                 timerLabel.text = FormatTime(_timer);
                 }
             else if (timerLabel.IsActive()) //time is out
