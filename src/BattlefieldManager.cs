@@ -196,7 +196,7 @@ public class BattlefieldManager : MonoBehaviour
         bot.gameObject.GetComponent<StatePatternEnemy>().stoppingDistance = 400f;
         bot.ShipController.controlledByInput = false;
 
-        allShips.Add(bot.gameObject.GetComponent<GameShip>());
+        allShips.Add(bot);
         bot.ArmorIndicator.indicator.color = botTeam == ShipProps.AllyType.OurTeam ? Color.green : Color.red;
         // Bots take stats keyed on the player's ship name, not their own.
         bot.UnitStats.SetStats(GameManager.instance.playerShip.shipName, true);
@@ -220,15 +220,15 @@ public class BattlefieldManager : MonoBehaviour
 
         // If the bot's ship is missing from player data, it falls back to the first entry's
         // sprite.
-        if (DataContainer.instance.playerData.shipData.ships.Any(x => x.shipName == bot.GetComponent<GameShip>().shipName))
+        if (DataContainer.instance.playerData.shipData.ships.Any(x => x.shipName == bot.shipName))
         {
             var ship = DataContainer.instance.playerData.shipData.ships.First(x =>
-                x.shipName == bot.GetComponent<GameShip>().shipName);
-            bot.GetComponent<GameShip>().ingameTankInfo.avatar.sprite = ship.tankSprite;
+                x.shipName == bot.shipName);
+            bot.ingameTankInfo.avatar.sprite = ship.tankSprite;
         }
         else
         {
-            bot.GetComponent<GameShip>().ingameTankInfo.avatar.sprite =
+            bot.ingameTankInfo.avatar.sprite =
                 DataContainer.instance.playerData.shipData.ships[0].tankSprite;
         }
     }
@@ -239,7 +239,6 @@ public class BattlefieldManager : MonoBehaviour
     /// </summary>
     private List<Transform> GetWaypoints()
     {
-        var currentList = allShips; 
         var groundUnits = FindObjectsOfType<GameGroundUnit>().ToList();
         var waypoints = new List<Transform>();
         
@@ -253,10 +252,9 @@ public class BattlefieldManager : MonoBehaviour
     
     private GameObject GetRandomShip()
     {
-        var currentList = shipsPrefabs;
         // shipsPrefabs must not be empty. Any prefab can be picked, including the player's own
         // type.
-        return currentList[Random.Range(0, currentList.Count)].gameObject;
+        return shipsPrefabs[Random.Range(0, shipsPrefabs.Count)];
     }
 
     void Start()
@@ -274,8 +272,8 @@ public class BattlefieldManager : MonoBehaviour
     public void CheckEnemies()
     {
         var allEnemies = allShips.Where(x =>
-                x.GetComponent<GameShip>().team != GameManager.instance.playerShip.team &&
-                !x.GetComponent<GameShip>().IsDestroy)
+                x.team != GameManager.instance.playerShip.team &&
+                !x.IsDestroy)
             .ToList();
 
         if (allEnemies.Count <= 0)
