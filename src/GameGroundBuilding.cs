@@ -15,7 +15,7 @@ public class GameGroundBuilding : GameUnit {
 
 
 	[ContextMenu("TakeDamage")]
-	public void voidTest()
+	public void TestTakeDamage()
 	{
 		TakeDamage (10);
 	}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using FyberPlugin;
 using UnityEngine.Events;
 
 namespace FyberPlugin

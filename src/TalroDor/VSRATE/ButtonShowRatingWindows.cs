@@ -1,5 +1,4 @@
 using UnityEngine;
-using TalroDor.VSRATE;
 using UnityEngine.UI;
 namespace TalroDor.VSRATE 
 {

@@ -5,9 +5,6 @@ namespace UnityStandardAssets.Water
     [ExecuteInEditMode]
 	public class WaterBasic : MonoBehaviour
 	{
-		
-		public WaterBasic () {}
-	
 		void Update ()
 		{
 			Renderer r = GetComponent<Renderer> ();
